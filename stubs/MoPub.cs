@@ -87,6 +87,7 @@ public class MoPubAndroid : MoPubBase
 
     static void Request(string adUnitId, string kind, Action onLoaded, Action<string> onFailed)
     {
+        Debug.Log("MoPub: " + kind + " " + adUnitId + " requested");
         if (Application.isEditor) return;
         Engine.nextFrame.Add(() => {
             if (units.Contains(adUnitId)) {

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
     }
 
     public struct Vector3
@@ -54,28 +53,10 @@ namespace UnityEngine
             Axis(Vector3.up, y) * Axis(new Vector3(1, 0, 0), x) * Axis(Vector3.forward, z);
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            Vector3 f = forward.normalized;
-            if (f.sqrMagnitude == 0) return identity;
-            Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
-            if (r.sqrMagnitude == 0) r = new Vector3(1, 0, 0);
-            Vector3 u = Vector3.Cross(f, r);
-            float t = r.x + u.y + f.z;
-            if (t > 0) {
-                float s = (float)Math.Sqrt(t + 1) * 2;
-                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
-            } else if (r.x > u.y && r.x > f.z) {
-                float s = (float)Math.Sqrt(1 + r.x - u.y - f.z) * 2;
-                return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-            } else if (u.y > f.z) {
-                float s = (float)Math.Sqrt(1 + u.y - r.x - f.z) * 2;
-                return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
-            } else {
-                float s = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
-                return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s);
-            }
-        }
+        /// <summary>Faces forward with the world's up kept up: a turn about y, then a tilt.</summary>
+        public static Quaternion LookRotation(Vector3 forward) => Euler(
+            -(float)(Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z)) * 180 / Math.PI),
+            (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI), 0);
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
@@ -121,7 +102,6 @@ namespace UnityEngine
         public static Color green => new Color(0, 1, 0);
         public static Color red => new Color(1, 0, 0);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
     public static class Mathf
