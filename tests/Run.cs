@@ -19,6 +19,7 @@ static class Run
         if (prefs != null) File.WriteAllText(Engine.PrefsFile, prefs);
         else File.Delete(Engine.PrefsFile);
         Console.SetOut(output = new StringWriter());
+        Time.now += 10; // GameAD's static ad requests of an earlier start are over, as in a new process
         Host.Start(editor);
         Wait(0.1f);
     }

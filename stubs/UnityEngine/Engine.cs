@@ -65,7 +65,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.now += Time.deltaTime;
             Input.BeginFrame();
             List<Action> answers = nextFrame.ToList();
             nextFrame.Clear();
@@ -279,7 +279,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; internal set; }
+        internal static double now;
+        public static float time => (float)now;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
