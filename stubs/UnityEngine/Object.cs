@@ -229,6 +229,7 @@ namespace UnityEngine
             (parentTransform, children, localPosition, localRotation, localScale) =
                 (t.parentTransform, t.children, t.localPosition, t.localRotation, t.localScale);
             if (parentTransform is not null) parentTransform.children[parentTransform.children.IndexOf(t)] = this;
+            children.ForEach(c => c.parentTransform = this);
         }
 
         internal override Component Copy()
