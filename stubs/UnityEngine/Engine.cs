@@ -168,7 +168,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Clone(Object original, Transform parent, Action<Transform> place)
+        internal static Object Clone(Object original, Action<Transform> place)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -177,9 +177,10 @@ namespace UnityEngine
             foreach (Component c in map.Values.OfType<Component>()) {
                 for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType) {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-                        if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object copy)) {
+                        object value = f.GetValue(c);
+                        if (value is Object o && map.TryGetValue(o, out Object copy)) {
                             f.SetValue(c, copy);
-                        } else if (f.GetValue(c) is Object[] array && array.Any(e => e is not null && map.ContainsKey(e))) {
+                        } else if (value is Object[] array && array.Any(e => e is not null && map.ContainsKey(e))) {
                             var remapped = (Object[])array.Clone();
                             for (int i = 0; i < array.Length; i++) {
                                 if (array[i] is not null && map.TryGetValue(array[i], out Object e)) remapped[i] = e;
@@ -238,7 +239,7 @@ namespace UnityEngine
                 if (b.awake && go.live) Send(b, "OnDestroy");
             }
             foreach (GameObject g in Tree(go)) {
-                g.destroyed = g.transform.destroyed = true;
+                g.destroyed = true;
                 g.active = false;
                 g.components.ForEach(x => x.destroyed = true);
             }

@@ -18,12 +18,12 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => Alive(a) ? ReferenceEquals(a, b) : !Alive(b);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
+        public static Object Instantiate(Object original) => Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Engine.Clone(original, null, t => { t.position = position; t.rotation = rotation; });
+            (T)Engine.Clone(original, t => { t.position = position; t.rotation = rotation; });
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            (T)Engine.Clone(original, parent, t => t.SetParent(parent, instantiateInWorldSpace));
+            (T)Engine.Clone(original, t => t.SetParent(parent, instantiateInWorldSpace));
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.destroyQueue.Add((obj, Time.time + t));
@@ -34,8 +34,7 @@ namespace UnityEngine
             go.transform.Root().gameObject.SetScene(Engine.KeptScene);
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object

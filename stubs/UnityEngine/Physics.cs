@@ -127,14 +127,15 @@ namespace UnityEngine
                 rb.transform.position += rb.velocity * dt;
             }
             List<BoxCollider> colliders = Engine.Active<BoxCollider>().ToList();
+            List<Rigidbody> bodies = colliders.Select(c => c.GetComponent<Rigidbody>()).ToList();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++) {
                 BoxCollider a = colliders[i];
-                Rigidbody body = a.GetComponent<Rigidbody>();
+                Rigidbody body = bodies[i];
                 if (body is null) continue;
                 for (int j = 0; j < colliders.Count; j++) {
                     BoxCollider b = colliders[j];
-                    Rigidbody other = b.GetComponent<Rigidbody>();
+                    Rigidbody other = bodies[j];
                     if (i == j || (other is not null && j < i) || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!Overlap(a.Bounds, b.Bounds, other is not null && !trigger, out Vector3 push)) continue;
