@@ -21,7 +21,7 @@ public class MutliFingersScreenTouch : MonoBehaviour {
 	void On_TouchStart(Gesture gesture){
 		if (gesture.pickedObject == null) {
 			Vector3 pos = gesture.GetTouchToWorldPoint (5) ;
-			GameObject go = (GameObject) Instantiate (touchGameObject, pos, Quaternion.identity);
+			GameObject go = Instantiate (touchGameObject, pos, Quaternion.identity);
 			go.GetComponent<FingerTouch>().InitTouch(gesture.fingerIndex);
 
 		}

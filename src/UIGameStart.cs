@@ -24,7 +24,7 @@ public class UIGameStart : MonoBehaviour
 
 		// Five ranks per league: rank 7 gives index 1 and step 3, shown as "Silver 3". From rank
 		// 25 up it stays "Master 5".
-		int rankIndex = (int)rank / 5;
+		int rankIndex = rank / 5;
 		int rankNum = rank - rankIndex * 5 + 1;
 		if (rankIndex > 4) {
 			rankIndex = 4;

@@ -47,7 +47,7 @@ public class Unit : MonoBehaviour {
 
 	void CreateUI()
 	{
-		uiUnit = Instantiate (App.app.res.uiUnit) as UIUnit;
+		uiUnit = Instantiate (App.app.res.uiUnit);
 		uiUnit.gameObject.name = gameObject.name + "-ui";
 		uiUnit.transform.SetParent (App.app.ui.uiUnits.transform, false);
 		uiUnit.target = transform;
