@@ -76,8 +76,7 @@ public class CarAIControl : MonoBehaviour
         List<Unit> units = SelectOnMapUnitList(unit.game.allUnit, excludeUnit);
         if (units.Count > 0) {
             int r = Random.Range(0, units.Count);
-            Unit targetUnit = units[r];
-            return targetUnit;
+            return units[r];
         }
 
         return null;

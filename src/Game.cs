@@ -99,8 +99,7 @@ public class Game : MonoBehaviour
 
     Unit SpawnUnit(Transform spawnPoint, bool isPlayer)
     {
-        Unit res = App.app.res.unit;
-        Unit unit = Instantiate<Unit>(res);
+        Unit unit = Instantiate<Unit>(App.app.res.unit);
         unit.isPlayer = isPlayer;
         unit.game = this;
         unit.transform.position = spawnPoint.position;

@@ -17,9 +17,8 @@ public class KillUnit : MonoBehaviour {
 
     void PlayFxSplash(Unit unit)
     {
-        GameObject splash = App.app.res.fxSplash;
         // Splash rotated 90° about X and removed after 2 seconds.
-        GameObject go = Instantiate(splash, unit.myTransform.position, Quaternion.Euler(new Vector3(90, 0, 0)));
+        GameObject go = Instantiate(App.app.res.fxSplash, unit.myTransform.position, Quaternion.Euler(new Vector3(90, 0, 0)));
         Destroy(go, 2);
     }
 

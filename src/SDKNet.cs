@@ -60,7 +60,6 @@ public class SDKNet : MonoBehaviour {
 
 	public static bool IsReady()
 	{
-		bool isReady = GameAD.IsReady () && GameAN.IsReady ();
-		return isReady;
+		return GameAD.IsReady () && GameAN.IsReady ();
 	}
 }
