@@ -15,13 +15,13 @@ public class CarCollision : MonoBehaviour
     {
         Unit otherUnit = collision.transform.GetComponentInParent<Unit>();
         if (null != otherUnit) {
-            Vector3 myFoward = unit.myTransform.forward;
+            Vector3 myForward = unit.myTransform.forward;
             Vector3 otherDir = (otherUnit.myTransform.position - unit.myTransform.position).normalized;
 
             float impulseMultiplier = 1;
             // A dot product below -0.6 means the other car lies well behind this one, so the hit
             // counts as a "perfect bump" with double impulse.
-            if (Vector3.Dot(myFoward, otherDir) < -0.6f) {
+            if (Vector3.Dot(myForward, otherDir) < -0.6f) {
                 GameObject fxAccInstance = Instantiate<GameObject>(App.app.res.fxAcc, transform, false);
                 fxAccInstance.transform.localEulerAngles = new Vector3(180, 0, 0);
                 fxAccInstance.transform.localPosition = new Vector3(0, 0.5f, -0.5f);

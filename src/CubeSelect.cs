@@ -26,13 +26,13 @@ public class CubeSelect : MonoBehaviour {
 		// new one turns red.
 		if(gesture.pickedObject != null && gesture.pickedObject.name == "Cube")
 		{
-			ResteColor();
+			ResetColor();
 			cube = gesture.pickedObject;
 			cube.GetComponent<Renderer>().material.color = Color.red;
 		}
 	}
 
-	void ResteColor()
+	void ResetColor()
 	{
 		if(cube != null)
 		{

@@ -155,7 +155,7 @@ public class GameAD : MonoBehaviour {
 		MoPubAndroid.ShowBanner (adUnit, true);
 	}
 
-	public static void HideBander (string adUnit = null)
+	public static void HideBanner (string adUnit = null)
 	{
 		if (adUnit == null)
 			adUnit = MoPubAdUnit.BannerAdUnits [0];

@@ -40,7 +40,7 @@ public class GameADTest : MonoBehaviour {
 	}
 	void OnButtonHideBanner()
 	{
-		GameAD.HideBander ();
+		GameAD.HideBanner ();
 	}
 
 	void OnButtonShowBanner()

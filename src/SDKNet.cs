@@ -8,13 +8,13 @@ using UnityEngine.SceneManagement;
 /// children.
 /// </summary>
 public class SDKNet : MonoBehaviour {
-	static SDKNet instence;
+	static SDKNet instance;
 	public string levelName;
 
 	void Awake()
 	{
-		if (null == instence) {
-			instence = this;
+		if (null == instance) {
+			instance = this;
 			DontDestroyOnLoad (gameObject);
 			ActiveChild ();
 		} else {

@@ -85,7 +85,7 @@ public class UIGameEnd : MonoBehaviour
         GameAD.ShowRewardedVideo(null);
         if (Application.isEditor) {
             // The editor has no real ad, so a three-second wait fakes the reward.
-            StartCoroutine(WaitRewardeVideoEnd());
+            StartCoroutine(WaitRewardedVideoEnd());
         }
     }
 
@@ -108,7 +108,7 @@ public class UIGameEnd : MonoBehaviour
         }
     }
 
-    IEnumerator WaitRewardeVideoEnd()
+    IEnumerator WaitRewardedVideoEnd()
     {
         Debug.Log("RewardeVideo... ");
         yield return new WaitForSeconds(3);

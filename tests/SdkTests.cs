@@ -16,7 +16,7 @@ public class SdkTests
         Assert.True(GameAD.IsReady());
         Assert.Contains("SDK initialized for YOUR_BANNER_AD_UNIT_ID", Run.Output);
         GameAD.CreateBanner();
-        GameAD.HideBander();
+        GameAD.HideBanner();
         GameAD.ShowBanner();
         GameAD.DestroyBanner();
         Assert.Contains("shown at BottomCenter\nMoPub: banner YOUR_BANNER_AD_UNIT_ID hidden\nMoPub: banner YOUR_BANNER_AD_UNIT_ID shown\nMoPub: banner YOUR_BANNER_AD_UNIT_ID destroyed", Run.Output);
