@@ -16,19 +16,19 @@ public class AniTest : MonoBehaviour
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.A)) {
-            ani.Play("perfectBump", 0, 0);
+            ani.Play(Unit.aniPerfectBump, 0, 0);
         }
 
         if (Input.GetKeyDown(KeyCode.B)) {
-            ani.Play("bumpCar", 0, 0);
+            ani.Play(Unit.aniBumpCar, 0, 0);
         }
 
         if (Input.GetKeyDown(KeyCode.A)) {
-            ani.Play("perfectBump", 0, 0);
+            ani.Play(Unit.aniPerfectBump, 0, 0);
         }
 
         if (Input.GetKeyDown(KeyCode.C)) {
-            ani.Play("VictoryCrown", 0, 0);
+            ani.Play(Unit.aniVictoryCrown, 0, 0);
         }
 
     }

@@ -42,7 +42,7 @@ public class UIGameStart : MonoBehaviour
 		gameObject.SetActive (false);
 		uiGame.gameObject.SetActive (true);
 		App.app.game.Play ();
-		GameAN.LogEvent ("ON_LEVEL_START");
+		GameAN.LogEvent (FBEvent.ON_LEVEL_START);
 
 		GameAD.CreateBanner (null);//Start ADs Load
 		GameAD.LoadRewardedVideo (null);
